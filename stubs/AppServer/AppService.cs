@@ -1,5 +1,5 @@
 // Plain stand-in for the application server's service: one instance a session, each reply made
-// from the call's input and the session's state. It runs no SQL and keeps no data.
+// from the call's input and the session's state. It has no database and runs no SQL.
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
