@@ -155,12 +155,20 @@ namespace KNmIndacBD.Tests
         }
 
         [Fact]
-        public void EjecutarSQLLogsInAgainAfterALostConnection()
+        public void AS_ApplyUpdatesAndEjecutarSQLAreNotSentAgainAfterATimeout()
         {
+            // The timed-out call may have reached the server. Under Mono a lost session shows as a
+            // timeout on the first call on the channel only, so each call has a bridge of its own.
+            var other = new KNmIndac();
+            other.Set_Appserver(Host, port);
             Login("ana");
+            other.ProgramLogin(new object[] { "ana" }, out dataOut, out error);
             LoseConnection();
-            Assert.Equal(0, server.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
-            Assert.Equal("ana", ((object[])dataOut)[1]);
+            int count;
+            var lost = Assert.Throws<COMException>(() => server.AS_ApplyUpdates("dspData", new byte[] { 1 }, -1, out count, ref ownerData));
+            Assert.Contains("TimeoutException", lost.Message);
+            lost = Assert.Throws<COMException>(() => other.EjecutarSQL(new object[] { "UPDATE T SET A = 1" }, out dataOut, out error));
+            Assert.Contains("TimeoutException", lost.Message);
         }
 
         [Fact]

@@ -45,10 +45,9 @@ namespace KNmIndacBD
         }
 
         /// <summary>
-        /// Only a CommunicationException or TimeoutException triggers the one retry. An exception
-        /// thrown by the retry itself escapes the try block and reaches COM unwrapped. Resending
-        /// the same Delta after a timeout can apply it twice if the first call did reach the
-        /// server.
+        /// Only a CommunicationException triggers the one retry. An exception thrown by the retry
+        /// itself escapes the try block and reaches COM unwrapped. A timeout is not resent, since
+        /// the first call may have reached the server and the same Delta would apply twice.
         /// </summary>
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
@@ -66,10 +65,9 @@ namespace KNmIndacBD
                 InicializaServer();
                 result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
             }
-            catch (TimeoutException)
+            catch (TimeoutException _Exception)
             {
-                InicializaServer();
-                result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                throw new COMException(_Exception.GetType().FullName + Message);
             }
             catch (Exception _Exception)
             {
@@ -458,10 +456,10 @@ namespace KNmIndacBD
                 InicializaServer();
                 result = com.EjecutarSQL((object[])pDataIN, out dataOut, out pStError);
             }
-            catch (TimeoutException)
+            catch (TimeoutException _Exception)
             {
-                InicializaServer();
-                result = com.EjecutarSQL((object[])pDataIN, out dataOut, out pStError);
+                // Not resent: the SQL may already have run on the server.
+                throw new COMException(_Exception.GetType().FullName + "  " + Message);
             }
             catch (Exception _Exception)
             {
