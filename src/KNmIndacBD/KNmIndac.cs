@@ -37,8 +37,8 @@ namespace KNmIndacBD
         /// Arguments of the last Set_Appserver, reused to rebuild the channel after a lost
         /// connection.
         /// </summary>
-        private string g_valueA;
-        private string g_valueB;
+        private string g_host;
+        private string g_port;
 
         public KNmIndac()
         {
@@ -539,7 +539,7 @@ namespace KNmIndacBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
                 throw new COMException(g_Txterror);
         }
@@ -547,11 +547,11 @@ namespace KNmIndacBD
         /// <summary>
         /// Any existing channel is neither closed nor aborted when replaced.
         /// </summary>
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<ServiceReference.IKNmIndacWCF>(valueA, valueB).Channel;
+            g_host = host;
+            g_port = port;
+            com = new ServiceWrapper<ServiceReference.IKNmIndacWCF>(host, port).Channel;
         }
 
        private void OnChannelFaulted(object sender, EventArgs e)
